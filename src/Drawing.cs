@@ -2146,10 +2146,12 @@ namespace MelteVan
         /// </summary>
         [Serializable]
         [XmlInclude(typeof(Barcode))]
+        [XmlInclude(typeof(Ellipse))]
         [XmlInclude(typeof(Image))]
         [XmlInclude(typeof(Line))]
         [XmlInclude(typeof(Rectangle))]
         [XmlInclude(typeof(Text))]
+        [XmlInclude(typeof(TextBox))]
         public abstract class Base : IDisposable
         {
             #region Fields
