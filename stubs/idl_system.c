@@ -44,6 +44,8 @@ static const struct {
     const char *word;
     int (*handler)(const char *args);
 } inputs[] = {
+    { "touch", idl_input_touch },
+    { "key", idl_input_key },
 };
 
 void idlStubInput(const char *line)
