@@ -46,6 +46,7 @@ static const struct {
 } inputs[] = {
     { "touch", idl_input_touch },
     { "key", idl_input_key },
+    { "usb", idl_input_usb },
 };
 
 void idlStubInput(const char *line)
