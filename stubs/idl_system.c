@@ -47,6 +47,7 @@ static const struct {
     { "touch", idl_input_touch },
     { "key", idl_input_key },
     { "usb", idl_input_usb },
+    { "bt", idl_input_bt },
 };
 
 void idlStubInput(const char *line)
