@@ -77,46 +77,53 @@ int idlComUpdateDataLED(void)
     return idlUISetLED(IDL_LED_DATA, 1);
 }
 
+/* The port at path, or with path NULL a free one; called with the lock held. */
+static struct usb_port *findUsb(const char *path)
+{
+    int i;
+
+    for (i = 0; i < USB_PORTS; i++)
+        if (path == NULL ? usb[i].path == NULL : usb[i].path != NULL && strcmp(usb[i].path, path) == 0)
+            return &usb[i];
+    return NULL;
+}
+
 /* "usb PATH NAME": a HID device named NAME (the rest of the line) is on the port PATH. */
 int idl_input_usb(const char *args)
 {
     const char *space = strchr(args, ' ');
-    int i, empty = -1;
+    struct usb_port *port;
+    char *path;
 
     if (space == NULL || space == args || space[1] == '\0')
         return -1;
+    path = strndup(args, space - args);
     pthread_mutex_lock(&lock);
-    for (i = 0; i < USB_PORTS; i++) {
-        if (usb[i].path != NULL && strncmp(usb[i].path, args, space - args) == 0 && usb[i].path[space - args] == '\0')
-            break;
-        if (usb[i].path == NULL && empty < 0)
-            empty = i;
+    port = findUsb(path);
+    if (port == NULL && (port = findUsb(NULL)) != NULL) {
+        port->path = path;
+        path = NULL;
     }
-    if (i == USB_PORTS && empty >= 0) {
-        i = empty;
-        usb[i].path = strndup(args, space - args);
-    }
-    if (i < USB_PORTS) {
-        free(usb[i].name);
-        usb[i].name = strdup(space + 1);
+    if (port != NULL) {
+        free(port->name);
+        port->name = strdup(space + 1);
     }
     pthread_mutex_unlock(&lock);
-    return i < USB_PORTS ? 0 : -1;
+    free(path);
+    return port != NULL ? 0 : -1;
 }
 
 int idlComUsbGetHIDName(const char *port, char *name, int size)
 {
-    int i, found = -1;
+    struct usb_port *found;
 
     idl_trace("idlComUsbGetHIDName(\"%s\", %d)", port, size);
     pthread_mutex_lock(&lock);
-    for (i = 0; i < USB_PORTS && found < 0; i++)
-        if (usb[i].path != NULL && port != NULL && strcmp(usb[i].path, port) == 0 && size > 0) {
-            snprintf(name, size, "%s", usb[i].name);
-            found = 0;
-        }
+    found = port != NULL && size > 0 ? findUsb(port) : NULL;
+    if (found != NULL)
+        snprintf(name, size, "%s", found->name);
     pthread_mutex_unlock(&lock);
-    return found;
+    return found != NULL ? 0 : -1;
 }
 
 /* "bt device NAME ADDRESS [PIN]" puts a device in range; "bt client" queues an incoming
