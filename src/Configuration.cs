@@ -45,10 +45,11 @@ namespace MelteVan
 		{
 			add
 			{
-				// The native callback, synchronized queue and worker thread are set up only when
-				// the first handler is added.
+				// The native callback, synchronized queue, semaphore and worker thread are set up
+				// only when the first handler is added.
 				if (eventHandler == null)
 				{
+					eventQueuePool = new Semaphore(0, 64);
 					configurationCallback = backendEventHandler;
 					NativeMethods.idlRegisterCallbackConfiguration(configurationCallback);
 
@@ -57,15 +58,14 @@ namespace MelteVan
 					worker = new Thread(new ThreadStart(Worker));
 					worker.Start();
 				}
-				// Assignment replaces rather than combines, so adding a second handler drops the
-				// first.
-				eventHandler = value;
+				// Handlers combine, so each one added receives the updates.
+				eventHandler += value;
 			}
 			remove
 			{
-				// Removing any handler stops the worker and clears the handler, whatever delegate
-				// was passed.
-				if (eventHandler != null)
+				// Removing the last handler stops the worker. Removing any other delegate leaves
+				// the remaining handlers attached.
+				if (eventHandler != null && eventHandler - value == null)
 				{
 					NativeMethods.idlUnregisterCallbackConfiguration();
 					configurationCallback = null;
@@ -79,7 +79,7 @@ namespace MelteVan
 
 					eventQueuePool.Close();
 				}
-				eventHandler = null;
+				eventHandler -= value;
 			}
 		}
 

@@ -50,18 +50,32 @@ public class ConfigurationTests
     public async Task UpdatedReportsParametersSetElsewhereUntilTheHandlerIsRemoved()
     {
         BlockingCollection<string> names = new BlockingCollection<string>();
+        BlockingCollection<string> otherNames = new BlockingCollection<string>();
         Configuration.ConfigurationEventHandler handler = (sender, e) => names.Add(e.ParameterName);
+        Configuration.ConfigurationEventHandler other = (sender, e) => otherNames.Add(e.ParameterName);
         Configuration listener = new Configuration();
         Configuration writer = new Configuration();
 
         listener.Updated += handler;
+        listener.Updated += other;
         writer.SetParameter("Test,Job3,Darkness", 10);
         Assert.True(names.TryTake(out string name, 5000));
         Assert.Equal("Test,Job3,Darkness", name);
+        Assert.True(otherNames.TryTake(out name, 5000));
+
+        listener.Updated -= other;
+        writer.SetParameter("Test,Job3,Darkness", 11);
+        Assert.True(names.TryTake(out name, 5000));
+        Assert.False(otherNames.TryTake(out name, 300));
 
         listener.Updated -= handler;
-        writer.SetParameter("Test,Job3,Darkness", 11);
+        writer.SetParameter("Test,Job3,Darkness", 12);
         Assert.False(names.TryTake(out name, 300));
+
+        listener.Updated += handler;
+        writer.SetParameter("Test,Job3,Darkness", 13);
+        Assert.True(names.TryTake(out name, 5000));
+        listener.Updated -= handler;
 
         Configuration disposed = new Configuration();
         disposed.Updated += handler;
