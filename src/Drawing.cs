@@ -2109,25 +2109,46 @@ namespace MelteVan
                 // it. For example, setting Rows = 10 and then ErrorCorrection = 3 sends only
                 // option 4 with value 3.
                 if (this.Advanced.parameter1.HasValue)
+                {
                     returnValue =NativeMethods.idlSetBarcodeOption(1, this.Advanced.parameter1.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter2.HasValue)
+                {
                     returnValue =NativeMethods.idlSetBarcodeOption(2, this.Advanced.parameter2.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter3.HasValue)
+                {
                     returnValue = NativeMethods.idlSetBarcodeOption(3, this.Advanced.parameter3.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter4.HasValue)
+                {
                     returnValue = NativeMethods.idlSetBarcodeOption(4, this.Advanced.parameter4.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter5.HasValue)
+                {
                     returnValue = NativeMethods.idlSetBarcodeOption(5, this.Advanced.parameter5.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter6.HasValue)
+                {
                     returnValue = NativeMethods.idlSetBarcodeOption(6, this.Advanced.parameter6.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 if (this.Advanced.parameter7.HasValue)
+                {
                     returnValue = NativeMethods.idlSetBarcodeOption(7, this.Advanced.parameter7.Value);
+                    NativeMethods.HandleError(returnValue);
+                }
 
                 // byteData must hold something by now. Barcode() and Barcode(x, y, type) leave it
                 // null until Data or ByteData is set, and then reading Length throws

@@ -524,7 +524,8 @@ int idlSetBarcodeDisableText(void)
 int idlSetBarcodeOption(int option, int value)
 {
     idl_trace("idlSetBarcodeOption(%d, %d)", option, value);
-    if (option < 1 || option > 7)
+    /* No option of the printer takes a negative value. */
+    if (option < 1 || option > 7 || value < 0)
         return -1;
     options[option] = value;
     optionSet[option] = 1;
