@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 
@@ -8,7 +9,7 @@ namespace MelteVan
 		/// <summary>
 		/// TcpListener Class
 		/// </summary>
-		public class TcpListener : System.Net.Sockets.TcpListener
+		public class TcpListener : System.Net.Sockets.TcpListener, IDisposable
 		{
 			private bool disposed = false;
 
@@ -37,13 +38,21 @@ namespace MelteVan
 			/// <summary>
 			/// Stops the listener and releases the resources
 			/// </summary>
+			public void Dispose()
+			{
+				Dispose(true);
+				GC.SuppressFinalize(this);
+			}
+
+			/// <summary>
+			/// Stops the listener and releases the resources
+			/// </summary>
 			/// <param name="disposing">must be true to dispose the resources</param>
 			protected virtual void Dispose(bool disposing)
 			{
 				if (!this.disposed)
 				{
-					// The finalizer passes false, so Stop runs here only when Dispose(true) is
-					// called from a derived class.
+					// The finalizer passes false, so Stop runs here only from Dispose().
 					if (disposing)
 					{
 						Stop();
