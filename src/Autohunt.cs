@@ -228,8 +228,7 @@ namespace MelteVan
 						}
 
 						// The hunt tries each stream once in list order and selects the first that
-						// returns data. The sleep after the loop runs whether or not a stream
-						// returned data.
+						// returns data. The sleep after the loop runs only when none returned data.
 						if (readLen <= 0)
 						{
 							foreach (Stream stream in this.streams)
@@ -243,7 +242,10 @@ namespace MelteVan
 							}
 
 							// Wait for a while if there is no channel data available
-							Thread.Sleep(this.switchTimeout);
+							if (readLen <= 0)
+							{
+								Thread.Sleep(this.switchTimeout);
+							}
 						}
 
 						if (readLen > 0)

@@ -980,6 +980,10 @@ namespace MelteVan
                     {
                         color = value;
                         NativeMethods.idlUIUpdateColor(this.ObjectId, color.RGBA);
+                        if (this.canvas != null)
+                        {
+                            this.canvas.Refresh();
+                        }
                     }
                 }
 
@@ -1403,11 +1407,11 @@ namespace MelteVan
                         if (disposing)
                         {
                         }
-                        // This runs from the finalizer too; UninstallTimer follows the canvas
+                        // This runs from the finalizer too; UninstallTimer comes before the canvas
                         // cleanup.
+                        UninstallTimer();
                         Int32 ret = NativeMethods.idlCleanupUICanvas();
                         NativeMethods.HandleError(ret);
-                        UninstallTimer();
                     }
                     this.disposed = true;
                 }
