@@ -58,9 +58,17 @@ namespace MelteVan
 				{
 				}
 
-				// Device Name is read outside any try, so a failure here throws from the
-				// constructor after native init has already run.
-				this.deviceName = pConfiguration.GetParameter("Communications,Bluetooth,Device Name");
+				// Device Name is the one required setting, so a failure here releases the
+				// configuration and throws from the constructor after native init has already run.
+				try
+				{
+					this.deviceName = pConfiguration.GetParameter("Communications,Bluetooth,Device Name");
+				}
+				catch
+				{
+					pConfiguration.Dispose();
+					throw;
+				}
 
 				try
 				{

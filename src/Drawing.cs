@@ -83,17 +83,23 @@ namespace MelteVan
         {
             // Retrieve parameters from the Configuration.
             Configuration cnf = new Configuration();
-            // The configuration values must be integer strings. int.Parse throws FormatException
-            // on anything else and ArgumentNullException on null.
-            string tmp = cnf.GetParameter("Printing,Media,Print Area,Media Width");
-            width = int.Parse(tmp);
-            tmp = cnf.GetParameter("Printing,Media,Print Area,Media Length");
-            height = int.Parse(tmp);
-            tmp = cnf.GetParameter("Printing,Media,Print Area,Media Margin (X)");
-            leftMargin = int.Parse(tmp);
-            // CommonInit runs before idlInitDrawing in every constructor. The buffer id used by
-            // all later calls comes only from idlInitDrawing.
-            cnf.Dispose();
+            try
+            {
+                // The configuration values must be integer strings. int.Parse throws FormatException
+                // on anything else and ArgumentNullException on null.
+                string tmp = cnf.GetParameter("Printing,Media,Print Area,Media Width");
+                width = int.Parse(tmp);
+                tmp = cnf.GetParameter("Printing,Media,Print Area,Media Length");
+                height = int.Parse(tmp);
+                tmp = cnf.GetParameter("Printing,Media,Print Area,Media Margin (X)");
+                leftMargin = int.Parse(tmp);
+            }
+            finally
+            {
+                // CommonInit runs before idlInitDrawing in every constructor. The buffer id used by
+                // all later calls comes only from idlInitDrawing.
+                cnf.Dispose();
+            }
 
             // Initialize the DLL.
             NativeMethods.CommonInit();

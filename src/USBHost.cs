@@ -31,10 +31,14 @@ namespace MelteVan
                 // The path is stored as given and is not opened until Open.
                 this.devicePath = portName;
 
-                // The HID name is read into a 100-character buffer. A failed lookup goes to
-                // HandleError from the constructor.
+                // The HID name is read into a 100-character buffer. A failed lookup cleans up the
+                // native host and goes to HandleError from the constructor.
                 StringBuilder hidName = new StringBuilder(100);
                 ret = NativeMethods.idlComUsbGetHIDName(portName, hidName, 100);
+                if (ret < 0)
+                {
+                    NativeMethods.idlCleanupComUsbHost();
+                }
                 NativeMethods.HandleError(ret);
                 this.hidName = hidName.ToString();
             }
