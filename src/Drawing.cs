@@ -126,9 +126,15 @@ namespace MelteVan
             // The margin is not a parameter of this constructor, so it is taken from the
             // configuration.
             Configuration cnf = new Configuration();
-            string tmp = cnf.GetParameter("Printing,Media,Print Area,Media Margin (X)");
-            leftMargin = int.Parse(tmp);
-            cnf.Dispose();
+            try
+            {
+                string tmp = cnf.GetParameter("Printing,Media,Print Area,Media Margin (X)");
+                leftMargin = int.Parse(tmp);
+            }
+            finally
+            {
+                cnf.Dispose();
+            }
 
             // Initialize the DLL.
             NativeMethods.CommonInit();
