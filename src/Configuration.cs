@@ -14,10 +14,10 @@ namespace MelteVan
 
 		private NativeMethods.ConfigurationCallback backendEventHandler;
 		/// <summary>
-		/// Counts queued events for the worker. A Release while 64 are already counted throws, and
-		/// BackendEvent catches and logs that.
+		/// Counts queued events for the worker; it is created each time the worker starts. A Release
+		/// while 64 are already counted throws, and BackendEvent catches and logs that.
 		/// </summary>
-		private Semaphore eventQueuePool = new Semaphore(0, 64);
+		private Semaphore eventQueuePool;
 		private Queue eventQueue = new Queue();
 		private Queue eventQueueSync;
 		private Thread worker;
