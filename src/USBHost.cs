@@ -35,11 +35,15 @@ namespace MelteVan
                 // native host and goes to HandleError from the constructor.
                 StringBuilder hidName = new StringBuilder(100);
                 ret = NativeMethods.idlComUsbGetHIDName(portName, hidName, 100);
-                if (ret < 0)
+                try
+                {
+                    NativeMethods.HandleError(ret);
+                }
+                catch
                 {
                     NativeMethods.idlCleanupComUsbHost();
+                    throw;
                 }
-                NativeMethods.HandleError(ret);
                 this.hidName = hidName.ToString();
             }
 
