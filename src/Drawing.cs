@@ -96,10 +96,10 @@ namespace MelteVan
             }
             finally
             {
-                // CommonInit runs before idlInitDrawing in every constructor. The buffer id used by
-                // all later calls comes only from idlInitDrawing.
                 cnf.Dispose();
             }
+            // CommonInit runs before idlInitDrawing in every constructor. The buffer id used by
+            // all later calls comes only from idlInitDrawing.
 
             // Initialize the DLL.
             NativeMethods.CommonInit();
