@@ -12,15 +12,15 @@ public class ConfigurationTests
     {
         using (Configuration writer = new Configuration())
         {
-            writer.SetParameter("Test,Job1,Text", "label stock");
-            writer.SetParameter("Test,Job1,Number", 42);
+            writer.SetParameter("Test,Parameters,Text", "label stock");
+            writer.SetParameter("Test,Parameters,Number", 42);
         }
 
         using (Configuration reader = new Configuration())
         {
-            Assert.Equal("label stock", reader.GetParameter("Test,Job1,Text"));
-            Assert.Equal("42", reader.GetParameter("Test,Job1,Number"));
-            Assert.Throws<PrinterException>(() => reader.GetParameter("Test,Job1,Missing"));
+            Assert.Equal("label stock", reader.GetParameter("Test,Parameters,Text"));
+            Assert.Equal("42", reader.GetParameter("Test,Parameters,Number"));
+            Assert.Throws<PrinterException>(() => reader.GetParameter("Test,Parameters,Missing"));
         }
     }
 
@@ -30,17 +30,17 @@ public class ConfigurationTests
         string path = Path.GetTempFileName();
         using (Configuration configuration = new Configuration())
         {
-            configuration.SetParameter("Test,Job2,Speed", "4");
+            configuration.SetParameter("Test,Files,Speed", "4");
             configuration.WriteFile(path);
 
             string[] lines = File.ReadAllLines(path);
-            int index = Array.IndexOf(lines, "Test,Job2,Speed=4");
+            int index = Array.IndexOf(lines, "Test,Files,Speed=4");
             Assert.True(index >= 0);
-            lines[index] = "Test,Job2,Speed=6=fast";
+            lines[index] = "Test,Files,Speed=6=fast";
             File.WriteAllLines(path, lines);
 
             configuration.ReadFile(path);
-            Assert.Equal("6=fast", configuration.GetParameter("Test,Job2,Speed"));
+            Assert.Equal("6=fast", configuration.GetParameter("Test,Files,Speed"));
             Assert.Throws<PrinterException>(() => configuration.ReadFile(path + ".missing"));
         }
         File.Delete(path);
@@ -58,22 +58,22 @@ public class ConfigurationTests
 
         listener.Updated += handler;
         listener.Updated += other;
-        writer.SetParameter("Test,Job3,Darkness", 10);
+        writer.SetParameter("Test,Updates,Darkness", 10);
         Assert.True(names.TryTake(out string name, 5000));
-        Assert.Equal("Test,Job3,Darkness", name);
+        Assert.Equal("Test,Updates,Darkness", name);
         Assert.True(otherNames.TryTake(out name, 5000));
 
         listener.Updated -= other;
-        writer.SetParameter("Test,Job3,Darkness", 11);
+        writer.SetParameter("Test,Updates,Darkness", 11);
         Assert.True(names.TryTake(out name, 5000));
         Assert.False(otherNames.TryTake(out name, 300));
 
         listener.Updated -= handler;
-        writer.SetParameter("Test,Job3,Darkness", 12);
+        writer.SetParameter("Test,Updates,Darkness", 12);
         Assert.False(names.TryTake(out name, 300));
 
         listener.Updated += handler;
-        writer.SetParameter("Test,Job3,Darkness", 13);
+        writer.SetParameter("Test,Updates,Darkness", 13);
         Assert.True(names.TryTake(out name, 5000));
         listener.Updated -= handler;
 
