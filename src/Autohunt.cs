@@ -209,7 +209,7 @@ namespace MelteVan
 					{
 						if (this.selectedStream != null)
 						{
-							long elapsedMilliseconds = 0; ;
+							long elapsedMilliseconds = 0;
 							Stopwatch stopwatch = new Stopwatch();
 							stopwatch.Start();
 

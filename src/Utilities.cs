@@ -39,7 +39,7 @@ namespace MelteVan
         /// </summary>
         public State CallSystemCmd(string command)
         {
-          return ((State)(NativeMethods.idlCallSystemCommand(command)));
+            return (State)NativeMethods.idlCallSystemCommand(command);
         }
     }
 }
