@@ -209,7 +209,7 @@ namespace MelteVan
 			}
 			catch
 			{
-				NativeMethods.idlLogWarning("System NativeMethods.vent Exception");
+				NativeMethods.idlLogWarning("System Event Exception");
 			}
 		}
 
