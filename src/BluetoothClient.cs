@@ -113,8 +113,7 @@ namespace MelteVan
 					deviceInfoList.Add(deviceInfo);
 				}
 
-				BluetoothDeviceInfo[] arrBluetoothDeviceInfo = deviceInfoList.ToArray();
-				return arrBluetoothDeviceInfo;
+				return deviceInfoList.ToArray();
 			}
 
 			/// <summary>

@@ -64,11 +64,8 @@ namespace MelteVan
 			/// <param name="signal">true raises signal, false lowers signal</param>
 			public void SetPort(int port, bool signal)
 			{
-				int signalVal;
 				// Convert.ToInt32 maps true to 1 and false to 0.
-				signalVal = Convert.ToInt32(signal);
-
-				NativeMethods.HandleError(NativeMethods.idlComIndustrialSetPort(port, signalVal));
+				NativeMethods.HandleError(NativeMethods.idlComIndustrialSetPort(port, Convert.ToInt32(signal)));
 			}
 
 			/// <summary>

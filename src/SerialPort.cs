@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.IO.Ports;
-using System.Collections.Generic;
 
 namespace MelteVan
 {
@@ -147,19 +146,9 @@ namespace MelteVan
 			/// <returns></returns>
 			public new static string[] GetPortNames()
 			{
-				string[] returnPorts;
 				// Returns full /dev/ttyS* paths, the form the constructor maps to COM names, not
 				// COM names.
-				string[] ports = Directory.GetFiles("/dev/", "ttyS*");
-				List<string> extractedPorts = new List<string>();
-
-				foreach (string port in ports)
-				{
-					extractedPorts.Add(port);
-				}
-
-				returnPorts = extractedPorts.ToArray();
-				return returnPorts;
+				return Directory.GetFiles("/dev/", "ttyS*");
 			}
 		}
 	}

@@ -111,14 +111,13 @@ namespace MelteVan
             }
 
             /// <summary>
-            /// Returns available USB host port names.
+            /// Returns available USB device port names.
             /// </summary>
             /// <returns>Returns an array of strings.</returns>
             public static string[] GetPortNames()
             {
                 // Lists only ttyUSBD* paths, the set that USBHost.GetPortNames excludes.
-                string[] ports = Directory.GetFiles("/dev/", "ttyUSBD*");
-                return ports;
+                return Directory.GetFiles("/dev/", "ttyUSBD*");
             }
         }
     }   

@@ -158,9 +158,7 @@ namespace MelteVan
                     }
                 }
 
-                string[] returnPorts = extractedPorts.ToArray();
-
-                return returnPorts;
+                return extractedPorts.ToArray();
             }
         }
     }
