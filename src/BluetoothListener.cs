@@ -26,16 +26,16 @@ namespace MelteVan
 				NativeMethods.HandleError(ret);
 
 				// get BT configurations from flash if possible
-				string enableHex = "";
+				string setting = "";
 				// Each optional setting is read in its own try, so a missing or failing parameter
 				// keeps the field default and the remaining reads still run.
-				Configuration pConfiguration = new Configuration();
+				Configuration config = new Configuration();
 
 				try
 				{
-					enableHex = pConfiguration.GetParameter("Communications,Bluetooth,Reserve");
+					setting = config.GetParameter("Communications,Bluetooth,Reserve");
 					// Any value other than "Enable" leaves the flag false.
-					this.reserve = (enableHex == "Enable");
+					this.reserve = (setting == "Enable");
 				}
 				catch
 				{
@@ -43,7 +43,7 @@ namespace MelteVan
 
 				try
 				{
-					this.passKey = pConfiguration.GetParameter("Communications,Bluetooth,Passkey");
+					this.passKey = config.GetParameter("Communications,Bluetooth,Passkey");
 				}
 				catch
 				{
@@ -51,8 +51,8 @@ namespace MelteVan
 
 				try
 				{
-					enableHex = pConfiguration.GetParameter("Communications,Bluetooth,Discover");
-					this.discover = (enableHex == "Enable");
+					setting = config.GetParameter("Communications,Bluetooth,Discover");
+					this.discover = (setting == "Enable");
 				}
 				catch
 				{
@@ -62,19 +62,19 @@ namespace MelteVan
 				// configuration and throws from the constructor after native init has already run.
 				try
 				{
-					this.deviceName = pConfiguration.GetParameter("Communications,Bluetooth,Device Name");
+					this.deviceName = config.GetParameter("Communications,Bluetooth,Device Name");
 				}
 				catch
 				{
-					pConfiguration.Dispose();
+					config.Dispose();
 					throw;
 				}
 
 				try
 				{
-					// If this read fails, enableHex keeps the value read for Discover, or its
+					// If this read fails, setting keeps the value read for Discover, or its
 					// empty initial value, and is tested below as it is.
-					enableHex = pConfiguration.GetParameter("Communications,Bluetooth,Security");
+					setting = config.GetParameter("Communications,Bluetooth,Security");
 				}
 				catch
 				{
@@ -83,10 +83,10 @@ namespace MelteVan
 				// Unrecognized strings fall back to Disable. The strings match the Security
 				// setter, so stored values round-trip.
 				this.security = BluetoothSecurity.Disable;
-				if (enableHex == "Auth+Encrypt") this.security = BluetoothSecurity.AuthenticationEncrypt;
-				else if (enableHex == "Authentication") this.security = BluetoothSecurity.Authentication;
+				if (setting == "Auth+Encrypt") this.security = BluetoothSecurity.AuthenticationEncrypt;
+				else if (setting == "Authentication") this.security = BluetoothSecurity.Authentication;
 
-				pConfiguration.Dispose();
+				config.Dispose();
 			}
 
 			/// <summary>
@@ -104,13 +104,13 @@ namespace MelteVan
 					// throws, the field already holds the new value.
 					this.security = value;
 
-					string enableHex = "Disable";
-					if (this.security == BluetoothSecurity.AuthenticationEncrypt) enableHex = "Auth+Encrypt";
-					else if (this.security == BluetoothSecurity.Authentication) enableHex = "Authentication";
+					string setting = "Disable";
+					if (this.security == BluetoothSecurity.AuthenticationEncrypt) setting = "Auth+Encrypt";
+					else if (this.security == BluetoothSecurity.Authentication) setting = "Authentication";
 					
-					Configuration pConfiguration = new Configuration();
-					pConfiguration.SetParameter("Communications,Bluetooth,Security", enableHex);
-					pConfiguration.Dispose();
+					Configuration config = new Configuration();
+					config.SetParameter("Communications,Bluetooth,Security", setting);
+					config.Dispose();
 				}
 			}
 
