@@ -789,10 +789,10 @@ namespace MelteVan
                 public Image()
                 {
                     this.Point = new Point(0, 0);
-                    // Width and height of -1 leave the size unspecified, the same value as
-                    // unspecifiedCoordinate. Size keeps -1 after creation, unlike Text and Line,
-                    // which read the rendered size back.
-                    this.Size = new Size(-1, -1);
+                    // Width and height of unspecifiedCoordinate leave the size unspecified. Size
+                    // keeps that value after creation, unlike Text and Line, which read the
+                    // rendered size back.
+                    this.Size = new Size(unspecifiedCoordinate, unspecifiedCoordinate);
                     Layer = 0;
                     // The default image starts with an empty file name; FileName can set one
                     // later.
@@ -812,7 +812,7 @@ namespace MelteVan
                 public Image(Int32 x, Int32 y, string fileName)
                 {
                     this.Point = new Point(x, y);
-                    this.Size = new Size(-1, -1);
+                    this.Size = new Size(unspecifiedCoordinate, unspecifiedCoordinate);
                     Layer = 0;
                     this.fileName = fileName;
 
@@ -1120,9 +1120,9 @@ namespace MelteVan
                     this.Point = new Point(x, y);
 
                     this.data = data;
-                    // Size is -1, -1 only for the create call and is replaced by the rendered size
-                    // right after.
-                    this.Size = new Size(-1, -1);
+                    // Size is unspecified only for the create call and is replaced by the rendered
+                    // size right after.
+                    this.Size = new Size(unspecifiedCoordinate, unspecifiedCoordinate);
                     Layer = 0;
                     color.RGBA = 0xffffffff;
 
@@ -1160,7 +1160,7 @@ namespace MelteVan
                     this.height = height;
                     this.color.RGBA = color.RGBA;
 
-                    this.Size = new Size(-1, -1);
+                    this.Size = new Size(unspecifiedCoordinate, unspecifiedCoordinate);
                     Layer = 0;
 
                     ObjectId = NativeMethods.idlUICreateTextObject(this.Point.X, this.Point.Y, this.Size.Width, this.Size.Height,
