@@ -2121,13 +2121,13 @@ namespace MelteVan
                 // option 4 with value 3.
                 if (this.Advanced.parameter1.HasValue)
                 {
-                    returnValue =NativeMethods.idlSetBarcodeOption(1, this.Advanced.parameter1.Value);
+                    returnValue = NativeMethods.idlSetBarcodeOption(1, this.Advanced.parameter1.Value);
                     NativeMethods.HandleError(returnValue);
                 }
 
                 if (this.Advanced.parameter2.HasValue)
                 {
-                    returnValue =NativeMethods.idlSetBarcodeOption(2, this.Advanced.parameter2.Value);
+                    returnValue = NativeMethods.idlSetBarcodeOption(2, this.Advanced.parameter2.Value);
                     NativeMethods.HandleError(returnValue);
                 }
 

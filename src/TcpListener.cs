@@ -25,8 +25,8 @@ namespace MelteVan
 				NativeMethods.CommonInit();
 				int ret = NativeMethods.idlInitComTcpListener();
 				NativeMethods.HandleError(ret);
-	}
-	
+			}
+
 			/// <summary>
 			/// Finalizes an instance of the TCPListener Class.
 			/// </summary>
